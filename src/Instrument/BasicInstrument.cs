@@ -203,7 +203,7 @@ namespace dB24.Instrument
 
             // The "##0.0" format always shows one decimal and at least one integer digit, for
             // example 45.25 becomes "45.3" and 0.04 becomes "0.0". The format uses the current
-            // culture's decimal separator, which can differ from the one in InvalidValue.
+            // culture's decimal separator, the same one that InvalidValue takes from Resource.
             return (lastAValue.ToString("##0.0"));
         }
 
@@ -953,17 +953,20 @@ namespace dB24.Instrument
             }
 
             /// <summary>
-            /// This writes without taking the lock, while the Recording setter closes and nulls the
-            /// writer under the lock, so the two race if called from different threads. Flushing
-            /// after each line keeps the file current if the program stops.
+            /// This writes under the same lock that the Recording setter takes to close and null the
+            /// writer, so stopping on another thread can't close it mid-write. Flushing after each
+            /// line keeps the file current if the program stops.
             /// </summary>
             public bool WriteReading(string reading)
             {
-                if (writer == null)
-                    return (false);
+                lock (locker)
+                {
+                    if (writer == null)
+                        return (false);
 
-                writer.WriteLine(reading);
-                writer.Flush();
+                    writer.WriteLine(reading);
+                    writer.Flush();
+                }
 
                 return (true);
             }
