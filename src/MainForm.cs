@@ -359,6 +359,7 @@ namespace dB24
 
       OptionForm form = new OptionForm(this);
       form.ShowDialog();
+      form.Dispose();
     }
 
     private void contextMenuMinimise_Click(object sender, System.EventArgs e)
@@ -377,6 +378,7 @@ namespace dB24
     {
       AboutForm form = new AboutForm();
       form.ShowDialog();
+      form.Dispose();
     }
 
     private void contextMenuExit_Click(object sender, EventArgs e)
@@ -428,12 +430,25 @@ namespace dB24
       // save in last folder
       dialog.InitialDirectory = IniFile.ReadString("recording", "folder", System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal));
       if (dialog.ShowDialog() != DialogResult.OK)
+      {
+        dialog.Dispose();
         return;
+      }
       // The chosen folder is saved as the start folder for the next dialog.
       IniFile.WriteString("recording", "folder", Path.GetDirectoryName(dialog.FileName));
 
       instrument.currentState.FilePath = dialog.FileName;
-      instrument.currentState.Recording = true;
+      dialog.Dispose();
+      try
+      {
+        instrument.currentState.Recording = true;
+      }
+      catch (Exception ex)
+      {
+        // The file can't be written (no rights, or in use): recording stays off.
+        MessageBoxPlus.Show(SRGeneral.Recording, instrument.currentState.FilePath, ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        return;
+      }
 
       // Wakes the USB thread now instead of waiting for its next poll.
       usbThreadEvent.Set();
@@ -633,10 +648,10 @@ namespace dB24
               if (now.Second != instrument.currentState.LastTime.Second)
               {
                 instrument.currentState.LastTime = now;
-                // The escaped hyphens and colons keep the separators fixed whatever the thread
-                // culture is. A row looks like 2024-03-05,14:07:09, followed by the measurement
-                // text.
-                string instrumentForFile = now.ToString("yyyy\\-MM\\-dd,HH\\:mm\\:ss,") + instrumentMeasurements;
+                // The invariant culture keeps the calendar, and the escaped hyphens and colons the
+                // separators, fixed whatever the thread culture is. A row looks like
+                // 2024-03-05,14:07:09, followed by the measurement text.
+                string instrumentForFile = now.ToString("yyyy\\-MM\\-dd,HH\\:mm\\:ss,", System.Globalization.CultureInfo.InvariantCulture) + instrumentMeasurements;
                 instrument.currentState.WriteReading(instrumentForFile);
               }
             }

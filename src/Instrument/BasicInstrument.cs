@@ -202,9 +202,15 @@ namespace dB24.Instrument
                 return(LastOverloadString(stringType));
 
             // The "##0.0" format always shows one decimal and at least one integer digit, for
-            // example 45.25 becomes "45.3" and 0.04 becomes "0.0". The format uses the current
-            // culture's decimal separator, the same one that InvalidValue takes from Resource.
-            return (lastAValue.ToString("##0.0"));
+            // example 45.25 becomes "45.3" and 0.04 becomes "0.0". The display uses the current
+            // culture's decimal separator, the same one that InvalidValue takes from Resource. The
+            // log always uses ".", because its fields are separated by ",".
+            return (lastAValue.ToString("##0.0", NumberFormatFor(stringType)));
+        }
+
+        private static IFormatProvider NumberFormatFor(EStringType stringType)
+        {
+            return ((stringType == EStringType.LOG) ? CultureInfo.InvariantCulture : CultureInfo.CurrentCulture);
         }
 
         public double LastAValue
@@ -220,7 +226,7 @@ namespace dB24.Instrument
             if (lastOverload)
                 return (LastOverloadString(stringType));
 
-            return (lastCValue.ToString("##0.0"));
+            return (lastCValue.ToString("##0.0", NumberFormatFor(stringType)));
         }
 
         public double LastCValue
@@ -237,7 +243,7 @@ namespace dB24.Instrument
             if (lastOverload)
                 return (LastOverloadString(stringType));
 
-            return (lastAMaxValue.ToString("##0.0"));
+            return (lastAMaxValue.ToString("##0.0", NumberFormatFor(stringType)));
         }
 
         public double LastAMaxValue
@@ -253,7 +259,7 @@ namespace dB24.Instrument
             if (lastOverload)
                 return (LastOverloadString(stringType));
 
-            return (lastCMaxValue.ToString("##0.0"));
+            return (lastCMaxValue.ToString("##0.0", NumberFormatFor(stringType)));
         }
 
         public double LastCMaxValue
@@ -841,14 +847,14 @@ namespace dB24.Instrument
                     return (recording_);
                 }
                 // Setting this to true opens FilePath and overwrites it. If the path is empty or
-                // invalid, the constructor throws; recording has already been set to true by then.
-                // Setting it to true again while a writer is open keeps the current file.
+                // invalid, the constructor throws and recording stays as it was. Setting it to true
+                // again while a writer is open keeps the current file. Setting it to false closes
+                // the file and ends a pause, so the next recording starts unpaused.
                 set
                 {
                     lock (locker)
                     {
-                        recording = value;
-                        if (recording == true)
+                        if (value == true)
                         {
                             if (writer == null)
                             {
@@ -857,12 +863,14 @@ namespace dB24.Instrument
                         }
                         else
                         {
+                            paused = false;
                             if (writer != null)
                             {
                                 writer.Close();
                                 writer = null;
                             }
                         }
+                        recording = value;
                     }
                 }
             }

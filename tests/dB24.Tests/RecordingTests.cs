@@ -1,5 +1,8 @@
+using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace dB24.Tests
@@ -16,6 +19,11 @@ namespace dB24.Tests
         public void RecordsOneRowASecondOfTheMetersLevelsAndNoneWhilePaused()
         {
             string file = Path.GetTempFileName();
+            string next = Path.GetTempFileName();
+            // A decimal comma and the Thai calendar: the rows keep "." and the common year all the same.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH");
+            Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator = ",";
             using (StandInMeter meter = new StandInMeter("45.2,47.1,N,N\n"))
             {
                 MainForm form = Test.ShowMainForm(meter.Path);
@@ -27,18 +35,26 @@ namespace dB24.Tests
 
                     string[] rows = Rows(file);
                     Assert.InRange(rows.Length, 2, 4);
-                    Assert.All(rows, row => Assert.Matches(@"^\d{4}-\d\d-\d\d,\d\d:\d\d:\d\d,LAF,45\.2,LCF,47\.1$", row));
+                    Assert.All(rows, row => Assert.Matches("^" + DateTime.Now.Year + @"-\d\d-\d\d,\d\d:\d\d:\d\d,LAF,45\.2,LCF,47\.1$", row));
 
                     form.instrument.currentState.Paused = true;
                     Test.Pump(500);
                     int paused = Rows(file).Length;
                     Test.Pump(2000);
                     Assert.Equal(paused, Rows(file).Length);
+
+                    // stopped while paused, the next recording starts unpaused
+                    form.instrument.currentState.Recording = false;
+                    form.instrument.currentState.FilePath = next;
+                    form.instrument.currentState.Recording = true;
+                    Assert.True(Test.PumpUntil(() => Rows(next).Any(), 3000));
                 }
                 finally
                 {
                     Test.Close(form);
+                    Thread.CurrentThread.CurrentCulture = culture;
                     File.Delete(file);
+                    File.Delete(next);
                 }
             }
         }
